@@ -1,0 +1,88 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace AppLibGenerator
+{
+    public static class MultiVersionExtensions
+    {
+        public static int LatestVersionIndex(this string[] versionString)
+        {
+            if (versionString.Length <= 1)
+            {
+                return 0;
+            }
+            var spacer = new[] { " " };
+            var versionArray = new string[versionString.Length];
+            for (var index = 0; index < versionString.Length; index++)
+            {
+                var readme = versionString[index].Split(spacer, StringSplitOptions.RemoveEmptyEntries).First();
+             
+                versionArray[index] = readme;
+            }
+          return GetLatestVersionIndex(versionArray);
+        }
+
+        public static int LatestVersionIndex(this List<string> versionString)
+        {
+            if (versionString.Count <= 1)
+            {
+                return 0;
+            }
+
+            var spacer = new[] { " " };
+            var versionArray = new string[versionString.Count];
+            for (var index = 0; index < versionString.Count; index++)
+            {
+                var readme = versionString[index].Split(spacer, StringSplitOptions.RemoveEmptyEntries).First();
+
+                versionArray[index] = readme;
+            }
+
+            return GetLatestVersionIndex(versionArray);
+        }
+
+        private static int GetLatestVersionIndex(IList<string> strings)
+        {
+            if (strings.Count <= 0)
+            {
+                return 0;
+            }
+            var firstArray = new string[strings.Count];
+            var secondArray = new string[strings.Count];
+            var separator = new[] { "." };
+            for (var i = 0; i < strings.Count; i++)
+            {
+                if (strings.Count > i)
+                {
+                    var parts = strings[i].Split(separator, StringSplitOptions.RemoveEmptyEntries);
+                    firstArray[i] = parts[0];
+                    secondArray[i] = parts[1];
+                }
+            }
+
+            var firstMax = -1;
+            var secondMax = -1;
+            var maxIndex = 0;
+
+            for (var i = 0; i < firstArray.Length; i++)
+            {
+                var first = Convert.ToInt16(firstArray[i]);
+                var second = Convert.ToInt16(secondArray[i]);
+                if (first > firstMax)
+                {
+                    maxIndex = i;
+                    firstMax = first;
+                    secondMax = second;
+                }
+                else if (first == firstMax && second > secondMax)
+                {
+                    maxIndex = i;
+                    secondMax = second;
+                }
+            }
+
+            return maxIndex;
+        }
+    }
+}
