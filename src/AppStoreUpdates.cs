@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -27,7 +28,7 @@ namespace AppLibGenerator
                 var downloadTo = Path.Combine(DataDirectoryLocator.GetExecutableFolderPath(), "HTML", "AppStoreUpdates.EXE");
                 var timefile = Path.Combine(dataFolderPath, "timeStamp.txt");
 
-                var request = (FtpWebRequest)WebRequest.Create("ftp://downloads.example/utility_software/appstore_file/AppStoreUpdates.EXE");
+                var request = (FtpWebRequest)WebRequest.Create(ConfigurationManager.AppSettings["AppStoreUpdatesAddress"]);
                 request.Method = WebRequestMethods.Ftp.GetDateTimestamp;
                 request.Timeout = 5000;
                 request.Credentials = new NetworkCredential("<FTP_USER>", "<FTP_PASSWORD>"); // credentials for FTP
@@ -78,7 +79,7 @@ namespace AppLibGenerator
             {
                 webClient.Credentials = new NetworkCredential("<FTP_USER>", "<FTP_PASSWORD>");
 
-                webClient.DownloadFile("ftp://downloads.example/utility_software/appstore_file/AppStoreUpdates.EXE", downloadTo);
+                webClient.DownloadFile(ConfigurationManager.AppSettings["AppStoreUpdatesAddress"], downloadTo);
             }
 
             // silent unpack into the data folder
