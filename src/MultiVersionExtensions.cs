@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
+using AppLibrary;
+
 namespace AppLibGenerator
 {
     public static class MultiVersionExtensions
@@ -57,7 +59,7 @@ namespace AppLibGenerator
                 {
                     var parts = strings[i].Split(separator, StringSplitOptions.RemoveEmptyEntries);
                     firstArray[i] = parts[0];
-                    secondArray[i] = parts[1];
+                    secondArray[i] = parts.Length > 1 ? parts[1] : "0";
                 }
             }
 
@@ -67,15 +69,15 @@ namespace AppLibGenerator
 
             for (var i = 0; i < firstArray.Length; i++)
             {
-                var first = Convert.ToInt16(firstArray[i]);
-                var second = Convert.ToInt16(secondArray[i]);
+                int.TryParse(firstArray[i], out var first);
+                int.TryParse(secondArray[i], out var second);
                 if (first > firstMax)
                 {
                     maxIndex = i;
                     firstMax = first;
                     secondMax = second;
                 }
-                else if (first == firstMax && second > secondMax)
+                else if (first == firstMax && (second > secondMax || second == secondMax && new VersionComparer().Compare(strings[i], strings[maxIndex]) > 0))
                 {
                     maxIndex = i;
                     secondMax = second;

@@ -97,7 +97,7 @@ namespace AppLibGenerator.Tests
         }
 
         [Fact]
-        public void VersionComparerComparesNumberByNumberOfTheFirstWord()
+        public void VersionsAreComparedNumberByNumberOfTheFirstWord()
         {
             var comparer = new VersionComparer();
 
@@ -105,6 +105,9 @@ namespace AppLibGenerator.Tests
             Assert.True(comparer.Compare("2.1", "2.0.3 beta") > 0);
             Assert.True(comparer.Compare("3.0", "3.0.1") < 0);
             Assert.Equal(0, comparer.Compare("2..0", "2 build 7"));
+
+            Assert.Equal(1, new List<string> { "2", "2.0.3 beta" }.LatestVersionIndex());
+            Assert.Equal(0, new List<string> { "40000.1a", "2.0" }.LatestVersionIndex());
         }
 
         [Fact]
