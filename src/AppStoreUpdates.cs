@@ -34,6 +34,7 @@ namespace AppLibGenerator
                 request.Credentials = new NetworkCredential("<FTP_USER>", "<FTP_PASSWORD>"); // credentials for FTP
                 var response = (FtpWebResponse)request.GetResponse();
                 var lastModified = response.LastModified;
+                response.Close();
 
                 if (!File.Exists(timefile))
                 {
@@ -91,7 +92,7 @@ namespace AppLibGenerator
                     {
                         FileName = downloadTo,
                         UseShellExecute = false,
-                        Arguments = "/t:" + dataFolderPath + " /q:a"
+                        Arguments = "/t:\"" + dataFolderPath + "\" /q:a"
                     }
                 };
                 p.Start();

@@ -21,7 +21,7 @@ namespace AppLibGenerator.Tests
     {
         private const string UninstallKeyName = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall";
         private static readonly string HtmlFolderPath = Path.Combine(DataDirectoryLocator.GetExecutableFolderPath(), "HTML");
-        private static readonly string ProgramFolderPath = Path.Combine(DataDirectoryLocator.GetExecutableFolderPath(), "program");
+        private static readonly string ProgramFolderPath = Path.Combine(DataDirectoryLocator.GetExecutableFolderPath(), "program folder");
 
         public AppLibGeneratorTests()
         {
