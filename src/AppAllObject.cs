@@ -29,8 +29,8 @@ namespace AppLibGenerator
 
         public void Save(int availableUpgrade)
         {
-            var indexE = new IndexProvider();
-            indexE.SaveLibFile(availableUpgrade, AppAllInfos, AppWebLinkInfos);
+            var indexProvider = new IndexProvider();
+            indexProvider.SaveLibFile(availableUpgrade, AppAllInfos, AppWebLinkInfos);
         }
     }
 }

@@ -29,8 +29,8 @@ namespace AppLibGenerator
 
         public void Save(int availableUpgrade)
         {
-            var indexE = new IndexProvider();
-            indexE.SaveNewTabFile(availableUpgrade, AppCustomInfos, AppWebLinkInfos);
+            var indexProvider = new IndexProvider();
+            indexProvider.SaveNewTabFile(availableUpgrade, AppCustomInfos, AppWebLinkInfos);
         }
 
     }

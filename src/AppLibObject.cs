@@ -53,11 +53,11 @@ namespace AppLibGenerator
                 return;
             }
 
-            var AppLibInfos_AppLibInfoList = new List<AppLibInfo>();
+            var latestAppLibInfoList = new List<AppLibInfo>();
 
             foreach (AppLibInfo appInfo in AppLibInfos.AppLibInfoList)
             {
-                if (AppLibInfos_AppLibInfoList.Find(x => x.DisplayName.Equals(appInfo.DisplayName)) == null)
+                if (latestAppLibInfoList.Find(x => x.DisplayName.Equals(appInfo.DisplayName)) == null)
                 {
                     // add it if it is not a child, or if some app names it as its child
                     if (!appInfo.IsChild || (AppLibInfos.AppLibInfoList.Any(x => !string.IsNullOrEmpty(x.ChildName) && x.ChildName.Equals(appInfo.Name))))
@@ -69,16 +69,16 @@ namespace AppLibGenerator
                         {
                             if (applist.Count > 1)
                             {
-                                index = applist.Select(versions => versions.VersionIdentifier).ToList().LatestVersionIndex();
+                                index = applist.Select(app => app.VersionIdentifier).ToList().LatestVersionIndex();
                             }
-                            AppLibInfos_AppLibInfoList.Add(applist[index]);
+                            latestAppLibInfoList.Add(applist[index]);
                         }
                     }
                 }
             }
 
             AppLibInfos.AppLibInfoList.Clear();
-            AppLibInfos.AppLibInfoList = AppLibInfos_AppLibInfoList;
+            AppLibInfos.AppLibInfoList = latestAppLibInfoList;
         }
 
         private void CreateImages(List<AppStoreInfo> appStoreInfoList)
@@ -138,9 +138,9 @@ namespace AppLibGenerator
                 return;
             }
 
-            string appAppLibDataFullName = DataDirectoryLocator.GetAppLibDataFullName();
+            string appLibDataFullName = DataDirectoryLocator.GetAppLibDataFullName();
             var xmlSerializer = new XmlSerializer(typeof(AppLibInfos));
-            Stream fileStream = new FileStream(appAppLibDataFullName, FileMode.Create);
+            Stream fileStream = new FileStream(appLibDataFullName, FileMode.Create);
             xmlSerializer.Serialize(fileStream, AppLibInfos);
             fileStream.Close();
         }

@@ -86,7 +86,7 @@ namespace AppLibGenerator
             // silent unpack into the data folder
             if (File.Exists(downloadTo))
             {
-                var p = new Process
+                var process = new Process
                 {
                     StartInfo =
                     {
@@ -95,9 +95,9 @@ namespace AppLibGenerator
                         Arguments = "/t:\"" + dataFolderPath + "\" /q:a"
                     }
                 };
-                p.Start();
-                p.WaitForExit();
-                p.Close();
+                process.Start();
+                process.WaitForExit();
+                process.Close();
             }
 
             UpdateAppStore(dataFolderPath, imgFolderPath);
@@ -109,7 +109,7 @@ namespace AppLibGenerator
         internal static void UpdateAppStore(string dataFolderPath, string imgFolderPath)
         {
             var sourceDirectoryFilePaths = Directory.GetFiles(dataFolderPath);
-            var dataFilePaths = sourceDirectoryFilePaths.Where(ProductNameExtensions => !ProductNameExtensions.EndsWith(".xml"));
+            var dataFilePaths = sourceDirectoryFilePaths.Where(filePath => !filePath.EndsWith(".xml"));
 
             foreach (var dataFilePath in dataFilePaths)
             {

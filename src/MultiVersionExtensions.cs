@@ -18,9 +18,9 @@ namespace AppLibGenerator
             var versionArray = new string[versionString.Length];
             for (var index = 0; index < versionString.Length; index++)
             {
-                var readme = versionString[index].Split(spacer, StringSplitOptions.RemoveEmptyEntries).First();
+                var firstWord = versionString[index].Split(spacer, StringSplitOptions.RemoveEmptyEntries).First();
              
-                versionArray[index] = readme;
+                versionArray[index] = firstWord;
             }
           return GetLatestVersionIndex(versionArray);
         }
@@ -36,28 +36,28 @@ namespace AppLibGenerator
             var versionArray = new string[versionString.Count];
             for (var index = 0; index < versionString.Count; index++)
             {
-                var readme = versionString[index].Split(spacer, StringSplitOptions.RemoveEmptyEntries).First();
+                var firstWord = versionString[index].Split(spacer, StringSplitOptions.RemoveEmptyEntries).First();
 
-                versionArray[index] = readme;
+                versionArray[index] = firstWord;
             }
 
             return GetLatestVersionIndex(versionArray);
         }
 
-        private static int GetLatestVersionIndex(IList<string> strings)
+        private static int GetLatestVersionIndex(IList<string> versions)
         {
-            if (strings.Count <= 0)
+            if (versions.Count <= 0)
             {
                 return 0;
             }
-            var firstArray = new string[strings.Count];
-            var secondArray = new string[strings.Count];
+            var firstArray = new string[versions.Count];
+            var secondArray = new string[versions.Count];
             var separator = new[] { "." };
-            for (var i = 0; i < strings.Count; i++)
+            for (var i = 0; i < versions.Count; i++)
             {
-                if (strings.Count > i)
+                if (versions.Count > i)
                 {
-                    var parts = strings[i].Split(separator, StringSplitOptions.RemoveEmptyEntries);
+                    var parts = versions[i].Split(separator, StringSplitOptions.RemoveEmptyEntries);
                     firstArray[i] = parts[0];
                     secondArray[i] = parts.Length > 1 ? parts[1] : "0";
                 }
@@ -77,7 +77,7 @@ namespace AppLibGenerator
                     firstMax = first;
                     secondMax = second;
                 }
-                else if (first == firstMax && (second > secondMax || second == secondMax && new VersionComparer().Compare(strings[i], strings[maxIndex]) > 0))
+                else if (first == firstMax && (second > secondMax || second == secondMax && new VersionComparer().Compare(versions[i], versions[maxIndex]) > 0))
                 {
                     maxIndex = i;
                     secondMax = second;
