@@ -18,13 +18,13 @@ namespace AppLibGenerator
             AppAllInfos.AddRange(appHomeObject.HomeAppInfos.AppLibInfoList.FindAll(x => x.IsLegacy() != true));
 
             var installedApps = new List<AppLibInfo>();
-            installedApps.AddRange(appHomeObject.HomeAppInfos.AppLibInfoList.FindAll(x => x.IsLegacy()).ToList());
+            installedApps.AddRange(appHomeObject.HomeAppInfos.AppLibInfoList.FindAll(x => x.IsLegacy()));
             installedApps.AddRange(appLibObject.AppLibInfos.AppLibInfoList.FindAll(x => x.IsInstalledApp()));
 
             var installedAppsSorted = installedApps.OrderBy(x => x.DisplayName).ToList();
 
             AppAllInfos.AddRange(installedAppsSorted);
-            AppWebLinkInfos.AddRange(appLibObject.AppLibInfos.AppLibInfoList.FindAll(x => x.IsWebLink()).OrderBy(x => x.DisplayName).ToList());
+            AppWebLinkInfos.AddRange(appLibObject.AppLibInfos.AppLibInfoList.FindAll(x => x.IsWebLink()).OrderBy(x => x.DisplayName));
         }
 
         public void Save(int availableUpgrade)

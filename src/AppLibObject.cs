@@ -115,8 +115,8 @@ namespace AppLibGenerator
 
         private void SetUpgradeCount(List<AppStoreInfo> appStoreInfos)
         {
-            var appStoreFamilies = appStoreInfos.FindAll(x => !string.IsNullOrEmpty(x.Description)).FindAll(x => !string.IsNullOrEmpty(x.DisplayName)).ToList();
-            var upgrades = AppLibInfos.AppLibInfoList.FindAll(x => x.NeedUpgrade == 1).ToList();
+            var appStoreFamilies = appStoreInfos.FindAll(x => !string.IsNullOrEmpty(x.Description)).FindAll(x => !string.IsNullOrEmpty(x.DisplayName));
+            var upgrades = AppLibInfos.AppLibInfoList.FindAll(x => x.NeedUpgrade == 1);
 
             AppLibInfos.UpgradeCount = upgrades.Select(upgrade => appStoreFamilies.FirstOrDefault(x => x.DisplayName.Equals(upgrade.DisplayName))).Count(appStoreInfo => appStoreInfo != null);
         }
